@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using EncrtiptionLibrary;
@@ -23,6 +22,9 @@ public class LicenceTests
         return new[] { "CL-7", serial, "STANDARD", "Security", Company, keyGenerator, productKey,
                        "Client Ltd", "CN-42", Company + typeHash };
     }
+
+    static string Licence(string[] content) =>
+        MetaTXT.LicenceByteData(Encoding.UTF8.GetBytes(string.Join(Environment.NewLine, content)));
 
     [Fact]
     public void Rijndael_RoundTrips_AndRefusesWrongPassPhrase()
@@ -47,8 +49,7 @@ public class LicenceTests
     public void LicenceByteData_WritesTheSeventeenLineFormat()
     {
         string[] c = Content(out _);
-        string[] lines = MetaTXT.LicenceByteData(Encoding.UTF8.GetBytes(string.Join(Environment.NewLine, c)))
-            .Split(Environment.NewLine);
+        string[] lines = Licence(c).Split(Environment.NewLine);
         Assert.Equal(18, lines.Length);
         Assert.Equal("", lines[17]);
         Assert.Equal(DATA[0], lines[0]);
@@ -68,7 +69,7 @@ public class LicenceTests
         string file = Path.GetTempFileName();
         try
         {
-            File.WriteAllText(file, MetaTXT.LicenceByteData(Encoding.UTF8.GetBytes(string.Join(Environment.NewLine, c))));
+            File.WriteAllText(file, Licence(c));
             string[] fields = LicenseDecryptLib.LicenseReader(file);
             Assert.Equal(new[] { Company, c[1], c[7], c[8], c[5], c[6], productKeyPlain, "" }, fields);
         }
