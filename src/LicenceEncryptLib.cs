@@ -19,10 +19,10 @@ namespace EncrtiptionLibrary
         ///</summary>
         public static string KeyGen(ref string KeyGenerator, string companyCode, DateTime SubscriptionDateTime, string licenseTypeHash)
         {
-            string hashString = Encrypt(KeyGenerator + Environment.NewLine + companyCode + SubscriptionDateTime.ToString(),
+            string productKey = Encrypt(KeyGenerator + Environment.NewLine + companyCode + SubscriptionDateTime.ToString(),
                 companyCode + licenseTypeHash);
-            KeyGenerator = StringSequence.HASHString(hashString, HashAlgorithmType.HA_SHA_256);
-            return hashString;
+            KeyGenerator = StringSequence.HASHString(productKey, HashAlgorithmType.HA_SHA_256);
+            return productKey;
         }
        
         ///<summary>
@@ -33,10 +33,10 @@ namespace EncrtiptionLibrary
             byte[] PlaintextBytes = System.Text.Encoding.UTF8.GetBytes(plain);
             MemoryStream ms;
             CryptoStream cs;
-            byte[] saltBytes = Encoding.UTF8.GetBytes(hasher);
-            saltBytes = SHA256.Create().ComputeHash(saltBytes);
+            byte[] passwordBytes = Encoding.UTF8.GetBytes(hasher);
+            passwordBytes = SHA256.Create().ComputeHash(passwordBytes);
             Rijndael AES = Rijndael.Create();
-            Rfc2898DeriveBytes AES_aux = new Rfc2898DeriveBytes(saltBytes, SALT, 1000);
+            Rfc2898DeriveBytes AES_aux = new Rfc2898DeriveBytes(passwordBytes, SALT, 1000);
             AES.Key = AES_aux.GetBytes(32);
             AES.IV = AES_aux.GetBytes(16);
             AES.Mode = CipherMode.CBC;            
@@ -52,19 +52,19 @@ namespace EncrtiptionLibrary
         ///</summary>
         public static string Decrypt(string cipher, string hasher)
         {
-            byte[] PlaintextBytes = System.Convert.FromBase64String(cipher);
+            byte[] CiphertextBytes = System.Convert.FromBase64String(cipher);
             MemoryStream ms;
             CryptoStream cs;
-            byte[] saltBytes = Encoding.UTF8.GetBytes(hasher);
-            saltBytes = SHA256.Create().ComputeHash(saltBytes);
+            byte[] passwordBytes = Encoding.UTF8.GetBytes(hasher);
+            passwordBytes = SHA256.Create().ComputeHash(passwordBytes);
             Rijndael AES = Rijndael.Create();
-            Rfc2898DeriveBytes AES_aux = new Rfc2898DeriveBytes(saltBytes, SALT, 1000); 
+            Rfc2898DeriveBytes AES_aux = new Rfc2898DeriveBytes(passwordBytes, SALT, 1000); 
             AES.Key = AES_aux.GetBytes(32);
             AES.IV = AES_aux.GetBytes(16);
             AES.Mode = CipherMode.CBC;
             ms = new MemoryStream();
             cs = new CryptoStream(ms, AES.CreateDecryptor(), CryptoStreamMode.Write);
-            cs.Write(PlaintextBytes, 0, PlaintextBytes.Length);
+            cs.Write(CiphertextBytes, 0, CiphertextBytes.Length);
             cs.Close();
             return Encoding.UTF8.GetString(ms.ToArray());
         }
