@@ -26,7 +26,7 @@ namespace EncrtiptionLibrary
         }
        
         ///<summary>
-        ///Encryting the given String using symmetric encrytion algorithm Rijindael
+        ///Encrypting the given String using symmetric encryption algorithm Rijndael
         ///</summary>
         public static string Encrypt(string plain, string hasher)
         {
@@ -48,7 +48,7 @@ namespace EncrtiptionLibrary
         }        
 
         ///<summary>
-        ///Decrypting the given String using symmetric encrytion algorithm Rijindael
+        ///Decrypting the given String using symmetric encryption algorithm Rijndael
         ///</summary>
         public static string Decrypt(string cipher, string hasher)
         {
