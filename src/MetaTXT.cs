@@ -17,7 +17,6 @@ namespace EncrtiptionLibrary
         {
             string[] licenseContent = Regex.Split(Encoding.UTF8.GetString(license), Environment.NewLine);
             StringBuilder licenceFileFormat = new StringBuilder();
-            int DataSize = licenseContent.Length;
 
            
 
@@ -49,10 +48,8 @@ namespace EncrtiptionLibrary
             licenceFileFormat.AppendLine(DATA[15] + StringSequence.GenerateKeyID(StringSequenceSize.KEY_ID_1024));                        
             licenceFileFormat.AppendLine(DATA[16] + StringSequence.GenerateKeyID(StringSequenceSize.RAND_128_256));
             licenceFileFormat.AppendLine(DATA[17] + StringSequence.GenerateHexaStringID(StringSequenceSize.RAND_128_256));
-            string test = StringSequence.StringDecToHex(licenseContent[7]);
             licenceFileFormat.AppendLine(DATA[18] + licenseContent[7]+
                                         DATA[12] + StringSequence.GenerateKeyID(StringSequenceSize.RAND_128_256));
-            test = StringSequence.StringDecToHex(licenseContent[8]);
             licenceFileFormat.AppendLine(DATA[19] + licenseContent[8] +
                             DATA[12] + StringSequence.GenerateKeyID(StringSequenceSize.RAND_128_256));
             licenceFileFormat.AppendLine(DATA[19] + licenseContent[8] + 
