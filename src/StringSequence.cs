@@ -66,10 +66,9 @@ namespace EncrtiptionLibrary
         /// Character will be selected from an pull of determinated characters
         /// The system will use cryptogen service and selct pseudo-randome the indices to be used in the final string creation
         /// </summary>
-        /// <param name="SequenceType"></param>
-        private static string GenerateSequence(string SequenceType, StringSequenceSize length)
+        /// <param name="chars"></param>
+        private static string GenerateSequence(string chars, StringSequenceSize length)
         {
-            var chars = SequenceType;
             int lengthIndex = (int)length;
             if (length == StringSequenceSize.RAND_128_256)
             {
