@@ -37,12 +37,12 @@ namespace EncrtiptionLibrary
             //extract productKey            
             contentCLean.AppendLine(LicenceEncryptLib.Decrypt(StringSequence.StringHexToDec(tmp[2]), decrptedHASHSerial));
 
-            string anwer = LicenceEncryptLib.Decrypt(StringSequence.StringHexToDec(dataFile[16]), decrptedCompanyName);
+            string productKeyPassPhrase = LicenceEncryptLib.Decrypt(StringSequence.StringHexToDec(dataFile[16]), decrptedCompanyName);
             string productKey = LicenceEncryptLib.Decrypt(StringSequence.StringHexToDec(tmp[2]), decrptedHASHSerial);
-            string[] t = LicenceEncryptLib.Decrypt(productKey, anwer).Split(new string[] { Environment.NewLine },
+            string[] t = LicenceEncryptLib.Decrypt(productKey, productKeyPassPhrase).Split(new string[] { Environment.NewLine },
                 StringSplitOptions.None);
             contentCLean.AppendLine(t[1]);
-            dataFile = contentCLean.ToString().Split(new string[] { Environment.NewLine }, StringSplitOptions.None); ;
+            dataFile = contentCLean.ToString().Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
             return dataFile;
         }
         #endregion
